@@ -1,0 +1,67 @@
+using System.IO;
+using UnityEngine;
+
+
+/// <summary>
+/// Reads and writes the top score as JSON in persistentDataPath; the filename field is not used by
+/// these paths.
+/// </summary>
+public class SaveManage : MonoBehaviour
+{
+
+    public string filename;
+
+    public SaveData data;
+
+    void Start()
+    {
+        
+    }
+
+
+    public void SetFilename(string newFilename)
+    {
+        filename = newFilename;
+    }
+
+    public void SaveGameDataJSON(int newTopScore)
+    {
+        SaveGameDataJSON("topScore.json", newTopScore);
+    }
+
+    public void SaveGameDataJSON(string saveFilename, int newTopScore)
+    {
+        // Replaces data, so the in-memory value matches what was written.
+        data = new SaveData
+        {
+            TopScore = newTopScore,
+        };
+
+        string json = JsonUtility.ToJson(data);
+
+        string filePath = Path.Combine(Application.persistentDataPath, saveFilename);
+        File.WriteAllText(filePath, json);
+    }
+
+    public void LoadGameDataJSON()
+    {
+        LoadGameDataJSON("topScore.json");
+    }
+
+    public void LoadGameDataJSON(string saveFilename)
+    {
+        string filePath = Path.Combine(Application.persistentDataPath, saveFilename);
+
+        // With no file, data keeps whatever it held before, which is the serialized default on
+        // first run.
+        if (File.Exists(filePath))
+        {
+            string json = File.ReadAllText(filePath);
+            data = JsonUtility.FromJson<SaveData>(json);
+        }
+        else
+        {
+            Debug.LogWarning($"Save file not found at: {filePath}");
+        }
+    }
+}
