@@ -3,13 +3,13 @@ using UnityEngine;
 
 
 /// <summary>
-/// Reads and writes the top score as JSON in persistentDataPath; the filename field is not used by
-/// these paths.
+/// Reads and writes the top score as JSON in persistentDataPath; the overloads without a filename use
+/// the filename field.
 /// </summary>
 public class SaveManage : MonoBehaviour
 {
 
-    public string filename;
+    public string filename = "topScore.json";
 
     public SaveData data;
 
@@ -26,7 +26,7 @@ public class SaveManage : MonoBehaviour
 
     public void SaveGameDataJSON(int newTopScore)
     {
-        SaveGameDataJSON("topScore.json", newTopScore);
+        SaveGameDataJSON(filename, newTopScore);
     }
 
     public void SaveGameDataJSON(string saveFilename, int newTopScore)
@@ -45,7 +45,7 @@ public class SaveManage : MonoBehaviour
 
     public void LoadGameDataJSON()
     {
-        LoadGameDataJSON("topScore.json");
+        LoadGameDataJSON(filename);
     }
 
     public void LoadGameDataJSON(string saveFilename)

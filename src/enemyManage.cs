@@ -75,11 +75,11 @@ public class enemyManage : MonoBehaviour
                 }
             }
 
-            // Red starts at 11 with difficulty - 10 enemies and caps at 5 from 17 on, so it never
+            // Red starts at 11 with difficulty - 10 enemies and caps at 5 from 16 on, so it never
             // stops.
             if (difficulty > 10)
             {
-                if (difficulty > 16)
+                if (difficulty > 15)
                 {
                     spawnMult(enemy_r, 5);
                 }
