@@ -121,13 +121,12 @@ namespace UnityEngine
                 t.rotation = Quaternion.Euler(new Vector3(0, 0, t.rotation.eulerAngles.z + body.angularVelocity * deltaTime));
             }
             Contacts();
-            foreach (MonoBehaviour behaviour in Active<MonoBehaviour>().Where(b => b.started))
+            foreach (string method in new[] { "Update", "LateUpdate" })
             {
-                Call(behaviour, "Update");
-            }
-            foreach (MonoBehaviour behaviour in Active<MonoBehaviour>().Where(b => b.started))
-            {
-                Call(behaviour, "LateUpdate");
+                foreach (MonoBehaviour behaviour in Active<MonoBehaviour>().Where(b => b.started))
+                {
+                    Call(behaviour, method);
+                }
             }
             Camera camera = Camera.main;
             if (camera != null)

@@ -83,25 +83,8 @@ namespace UnityEngine
             Vector3 f = forward.normalized;
             Vector3 r = Vector3.Cross(upwards, f).normalized;
             Vector3 u = Vector3.Cross(f, r);
-            // The matrix with columns r, u, f as a quaternion, from its largest diagonal term.
-            float trace = r.x + u.y + f.z;
-            if (trace > 0)
-            {
-                float s = MathF.Sqrt(trace + 1) * 2;
-                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
-            }
-            if (r.x > u.y && r.x > f.z)
-            {
-                float s = MathF.Sqrt(1 + r.x - u.y - f.z) * 2;
-                return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-            }
-            if (u.y > f.z)
-            {
-                float s = MathF.Sqrt(1 + u.y - r.x - f.z) * 2;
-                return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
-            }
-            float t = MathF.Sqrt(1 + f.z - r.x - u.y) * 2;
-            return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, t / 4, (r.y - u.x) / t);
+            // The matrix with columns r, u, f, read as Euler's angles in Unity's order.
+            return Euler(new Vector3(Degrees(MathF.Asin(-f.y)), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2(r.y, u.y))));
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
