@@ -10,14 +10,13 @@ string line;
 while (!Host.HasQuit && (line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-    int frames = 1;
-    if (words.Length > 0 && int.TryParse(words[0], out frames))
+    if (words.Length == 0 || !int.TryParse(words[0], out int frames))
     {
-        words = words[1..];
+        frames = 1;
     }
     else
     {
-        frames = 1;
+        words = words[1..];
     }
     List<KeyCode> keys = new List<KeyCode>();
     List<Button> buttons = new List<Button>();

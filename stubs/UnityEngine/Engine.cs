@@ -131,11 +131,11 @@ namespace UnityEngine
             Camera camera = Camera.main;
             if (camera != null)
             {
-                Vector3 half = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0)) - camera.transform.position;
+                Vector3 centre = camera.transform.position;
+                Vector3 half = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0)) - centre;
                 foreach (SpriteRenderer sprite in Active<SpriteRenderer>())
                 {
                     Bounds b = sprite.bounds;
-                    Vector3 centre = camera.transform.position;
                     bool inView = Math.Abs(b.center.x - centre.x) < half.x + b.extents.x && Math.Abs(b.center.y - centre.y) < half.y + b.extents.y;
                     if (sprite.isVisible && !inView)
                     {
